@@ -1,0 +1,114 @@
+using UnityEngine;
+
+public static class ArrayExtensions
+{
+    /// <summary>
+    /// Randoms the item.
+    /// </summary>
+    /// <returns>
+    /// The item.
+    /// </returns>
+    /// <param name='array'>
+    /// Array.
+    /// </param>
+    public static T RandomItem<T>(this T[] array)
+    {
+        // Random.Range with ints excludes the max, so every index is valid. An empty array throws.
+        return array[Random.Range(0, array.Length)];
+    }
+
+    /// <summary>
+    /// Randoms the array.
+    /// </summary>
+    /// <returns>
+    /// The array.
+    /// </returns>
+    /// <param name='array'>
+    /// Array.
+    /// </param>
+    /// <param name='count'>
+    /// Count.
+    /// </param>
+    public static T[] RandomArray<T>(this T[] array, int count)
+    {
+        var red = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            // Items are unique only when count is less than the array length, since otherwise the
+            // loop could never end. Duplicate values in the source can still repeat.
+            if (count < array.Length)
+            {
+                T item = array.RandomItem();
+
+                // Retries until an unused item is drawn; default entries in red are skipped
+                // because null slots never match.
+                while (red.Contains(item))
+                    item = array.RandomItem();
+                red[i] = item;
+            }
+            else
+            {
+                red[i] = array.RandomItem();
+            }
+        }
+        return red;
+    }
+
+    /// <summary>
+    /// Randoms the array.
+    /// </summary>
+    /// <returns>
+    /// The array.
+    /// </returns>
+    /// <param name='array'>
+    /// Array.
+    /// </param>
+    /// <param name='count'>
+    /// Count.
+    /// </param>
+    /// <param name='canRepeat'>
+    /// Can repeat.
+    /// </param>
+    public static T[] RandomArray<T>(this T[] array, int count, bool canRepeat)
+    {
+        var red = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            if (count < array.Length)
+            {
+                T item = array.RandomItem();
+                // Same as the method above, but canRepeat = true skips the uniqueness retry.
+                if (!canRepeat)
+                    while (red.Contains(item))
+                        item = array.RandomItem();
+                red[i] = item;
+            }
+            else
+            {
+                red[i] = array.RandomItem();
+            }
+        }
+        return red;
+    }
+
+    public static bool Contains<T>(this T[] array, T obj)
+    {
+        for (int i = 0; i < array.Length; i++)
+        {
+            // Null entries are skipped, so searching for null always returns false.
+            if (array[i] != null && array[i].Equals(obj))
+                return true;
+        }
+        return false;
+    }
+
+    public static Transform[] Childs(this Transform transform)
+    {
+        Transform[] childs = new Transform[transform.childCount];
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            childs[i] = transform.GetChild(i);
+        }
+        return childs;
+    }
+}

@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PredatorAbility : PassiveAbility
+{
+	public override void AbilityStart()
+	{
+		base.AbilityStart();
+		this.eatAbility = base.animal.GetAbility<EatAbility>();
+		this.grabAbility = base.GetAbility<GrabAbility>();
+		this.triggerCollider.itemCheckers.Add(this);
+		this.itemsToCheck = new List<Health>();
+	}
+
+	public override void Act()
+	{
+		base.Act();
+		// Only one dead entry is removed per call, and the loop breaks there because removing
+		// during foreach would throw.
+		foreach (Health health in this.itemsToCheck)
+		{
+			if (!(health != null))
+			{
+				this.itemsToCheck.Remove(health);
+				break;
+			}
+			if (health.Value == 0f)
+			{
+				Animal animal = health.animal;
+				Health ability = animal.GetAbility<Health>();
+				if (animal.CompareTag("neutral") && ability != null && !ability.isUneatable)
+				{
+					// Retags the corpse as "specialFood" when it was tagged "mouse", else "food",
+					// before the eat check reads it.
+					this.CheckAnimalTag(ref animal);
+					if (this.eatAbility != null)
+					{
+						this.eatAbility.food = Food.Check(animal.gameObject);
+						this.eatAbility.CheckItem(animal.gameObject);
+					}
+					if (this.grabAbility != null)
+					{
+						this.grabAbility.CheckItem(animal.gameObject);
+					}
+				}
+			}
+		}
+	}
+
+	private void CheckAnimalTag(ref Animal otherAnimal)
+	{
+		if (otherAnimal.CompareTag("mouse"))
+		{
+			otherAnimal.tag = "specialFood";
+		}
+		else
+		{
+			otherAnimal.tag = "food";
+		}
+	}
+
+	public override bool CheckItem(GameObject item)
+	{
+		Animal componentInChildren = item.GetComponentInChildren<Animal>(true);
+		if (componentInChildren != null && componentInChildren.side != base.animal.side)
+		{
+			Health ability = componentInChildren.GetAbility<Health>();
+			if (ability != null)
+			{
+				// A target of another side already at zero health is eaten at once; living ones
+				// are watched in Act until their health hits zero.
+				if (ability.Value <= 0f && !ability.isUneatable)
+				{
+					this.CheckAnimalTag(ref componentInChildren);
+					this.eatAbility.food = Food.Check(item);
+					this.eatAbility.CheckItem(item);
+					return true;
+				}
+				this.itemsToCheck.Add(ability);
+			}
+		}
+		return false;
+	}
+
+	public override void UncheckItem(GameObject item)
+	{
+		base.UncheckItem(item);
+		if (this.eatAbility.RemoveActivator(item))
+		{
+			this.eatAbility.food = null;
+		}
+		Animal componentInChildren = item.GetComponentInChildren<Animal>(true);
+		if (componentInChildren != null && componentInChildren.side != base.animal.side)
+		{
+			Health ability = componentInChildren.GetAbility<Health>();
+			if (ability != null)
+			{
+				this.itemsToCheck.Remove(ability);
+			}
+		}
+	}
+
+	public PlayerTriggerCollider triggerCollider;
+
+	private EatAbility eatAbility;
+
+	private GrabAbility grabAbility;
+
+	public bool playerCanMoveAnimals;
+
+	private List<Health> itemsToCheck;
+}
