@@ -17,6 +17,11 @@ public static class ArrayExtensions
         return array[Random.Range(0, array.Length)];
     }
 
+    public static T RandomItem<T>(this System.Collections.Generic.List<T> list)
+    {
+        return list.Count == 0 ? default(T) : list[Random.Range(0, list.Count)];
+    }
+
     /// <summary>
     /// Randoms the array.
     /// </summary>

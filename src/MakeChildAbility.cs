@@ -421,7 +421,7 @@ public class MakeChildAbility : ActiveAbility
 
 	/// <summary>
 	/// Children spawn beside the eggs while an egg object exists, otherwise 0.1 units above the
-	/// parent. The female argument is not used here. Only children carrying ChildAbility are
+	/// parent. The female becomes each child's parentFemale. Only children carrying ChildAbility are
 	/// tracked; the return may be null.
 	/// </summary>
 	private ChildAbility MakeChild(AllyAbility female)
@@ -442,6 +442,7 @@ public class MakeChildAbility : ActiveAbility
 			this.childs.Add(ability);
 			ability.home = this.home;
 			ability.parent = this;
+			ability.parentFemale = female;
 		}
 		return ability;
 	}

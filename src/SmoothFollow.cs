@@ -85,10 +85,19 @@ public class SmoothFollow : MonoBehaviour
 
     public void UpdateMaterials()
     {
+        materials = new List<Material>();
+        foreach (Renderer item in transparentRenderers)
+            materials.AddRange(item.materials);
     }
 
     void SetTransparency(float transparency)
     {
+        foreach (Material item in materials)
+        {
+            Color color = item.color;
+            color.a = transparency;
+            item.color = color;
+        }
     }
 
 }

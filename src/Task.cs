@@ -103,5 +103,7 @@ public class Task
 
     void SpawnObjects()
     {
+        if (targetObject != null)
+            UnityEngine.Object.Instantiate(targetObject, targetObject.transform.position, targetObject.transform.rotation);
     }
 }

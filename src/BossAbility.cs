@@ -1,0 +1,9 @@
+namespace GameManagement
+{
+	/// <summary>
+	/// Marks a boss; a boss is also a predator (AgressiveAbility).
+	/// </summary>
+	public class BossAbility : AgressiveAbility
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Stage of a clutch: not laid, laid and waiting to hatch, hatched.
+/// </summary>
+public enum EggsState
+{
+	NotSpawned,
+	Spawned,
+	Grown
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Steers the animal's MoveAbility toward target until it is within reachDistance; a target that
+/// is the animal itself (or none) means stay.
+/// </summary>
+public class PathFindAbility : PassiveAbility
+{
+	public override void AbilityStart()
+	{
+		base.AbilityStart();
+		this.moveAbility = base.GetAbility<MoveAbility>();
+	}
+
+	public override void Act()
+	{
+		base.Act();
+		Transform self = base.animal.transform;
+		Vector3 offset = (this.target != null) ? (this.target.position - self.position).XZ() : Vector3.zero;
+		this.TargetReached = this.target == null || this.target == self || offset.magnitude <= this.reachDistance;
+		if (this.moveAbility == null)
+		{
+			return;
+		}
+		if (this.TargetReached)
+		{
+			this.moveAbility.moveDirection = Vector3.zero;
+			return;
+		}
+		// Signed yaw from the flattened forward to the target, in (-180, 180]; positive turns right.
+		Vector3 forward = self.forward;
+		float angle = (Mathf.Atan2(offset.x, offset.z) - Mathf.Atan2(forward.x, forward.z)) * Mathf.Rad2Deg;
+		angle -= Mathf.Floor((angle + 180f) / 360f) * 360f;
+		// Scaled so one MoveAbility step turns at most the angle left.
+		float step = Mathf.Max(this.moveAbility.rotateSpeed * this.moveAbility.refreshTime, 0.001f);
+		this.moveAbility.moveDirection = new Vector3(Mathf.Clamp(angle / step, -1f, 1f), 0f, (Mathf.Abs(angle) <= this.facingAngle) ? 1f : 0f);
+	}
+
+	public Transform target;
+
+	public bool TargetReached;
+
+	public float reachDistance = 1f;
+
+	public float facingAngle = 45f;
+
+	private MoveAbility moveAbility;
+}
