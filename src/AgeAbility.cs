@@ -10,10 +10,7 @@ public class AgeAbility : Ability
 	public override void UpdateLevel()
 	{
 		base.UpdateLevel();
-		if (this.ages != null && this.ages.Length > 0)
-		{
-			this.SetAge(this.ages[Mathf.Clamp(this.level, 0, this.ages.Length - 1)]);
-		}
+		this.SetAge(this.ages[this.level]);
 	}
 
 	public void SetAge(float age)
