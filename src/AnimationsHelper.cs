@@ -80,8 +80,10 @@ public class AnimationsHelper : MonoBehaviour
         {
             if (actions[i].name == _name)
             {
+                // Played first, so events with no target get the default object before they are sent.
+                bool played = PlayAnimation(actions[i]);
                 actions[i].Act();
-                if (PlayAnimation(actions[i]))
+                if (played)
                 {
                     currentAction = actions[i];
                 }

@@ -17,7 +17,6 @@ public class PathFindAbility : PassiveAbility
 		base.Act();
 		Transform self = base.animal.transform;
 		Vector3 offset = (this.target != null) ? (this.target.position - self.position).XZ() : Vector3.zero;
-		this.TargetReached = this.target == null || this.target == self || offset.magnitude <= this.reachDistance;
 		if (this.moveAbility == null)
 		{
 			return;
@@ -38,7 +37,15 @@ public class PathFindAbility : PassiveAbility
 
 	public Transform target;
 
-	public bool TargetReached;
+	// Read from the current target, so it is never left over from the one before.
+	public bool TargetReached
+	{
+		get
+		{
+			Transform self = base.animal.transform;
+			return this.target == null || this.target == self || (this.target.position - self.position).XZ().magnitude <= this.reachDistance;
+		}
+	}
 
 	public float reachDistance = 1f;
 

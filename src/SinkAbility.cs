@@ -49,8 +49,8 @@ public class SinkAbility : PassiveAbility
                 {
                     StopCoroutine(this.sinkCoroutine);
                 }
-                this.sinkCoroutine = StartCoroutine(this.SinkProcess());
                 this.isSinked = true;
+                this.sinkCoroutine = StartCoroutine(this.SinkProcess());
             }
             return true;
         }

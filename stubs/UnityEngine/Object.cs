@@ -72,6 +72,8 @@ public class Object
         t.localPosition = place ? position : src.transform.position;
         t.localRotation = place ? rotation : src.transform.rotation;
         root.name = src.name + "(Clone)";
+        // A prefab is kept inactive in a scene built in code; its copy wakes.
+        root.selfActive = true;
         EngineHost.RefreshTree(root);
         return (Object)map[original];
     }
