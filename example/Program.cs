@@ -10,9 +10,11 @@ public static class Program
 
     public static void Main()
     {
+        // A fixed seed, so each start shows the same walk: the mouse goes from one waypoint to the next.
+        UnityEngine.Random.InitState(5);
         Scene1 scene = Scene1.Build();
         MoveAbility move = scene.player.GetAbility<MoveAbility>();
-        for (int second = 1; second <= 12; second++)
+        for (int second = 1; second <= 20; second++)
         {
             // The player walks toward home, turning a little, then stands.
             move.moveDirection = second <= 6 ? new Vector3(0.1f, 0f, 1f) : Vector3.zero;
