@@ -29,6 +29,12 @@ public class ActiveAbility : Ability
 		}
 	}
 
+	// An item leaving the trigger withdraws the activator it gave.
+	public override void UncheckItem(GameObject item)
+	{
+		base.RemoveActivator(item);
+	}
+
 	public void Click()
 	{
 		if (base.IsActive)

@@ -17,12 +17,6 @@ public class EatAbility : ActiveAbility
 		return true;
 	}
 
-	public override void UncheckItem(GameObject item)
-	{
-		base.UncheckItem(item);
-		base.RemoveActivator(item);
-	}
-
 	public override void Act()
 	{
 		base.Act();

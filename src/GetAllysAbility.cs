@@ -24,12 +24,6 @@ public class GetAllysAbility : ActiveAbility
 		return true;
 	}
 
-	public override void UncheckItem(GameObject item)
-	{
-		base.UncheckItem(item);
-		base.RemoveActivator(item);
-	}
-
 	public override void Act()
 	{
 		base.Act();

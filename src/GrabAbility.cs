@@ -17,10 +17,9 @@ public class GrabAbility : ActiveAbility
 
 	public override void UncheckItem(GameObject item)
 	{
-		base.UncheckItem(item);
 		if (item != this.held)
 		{
-			base.RemoveActivator(item);
+			base.UncheckItem(item);
 		}
 	}
 

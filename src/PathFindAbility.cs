@@ -16,7 +16,6 @@ public class PathFindAbility : PassiveAbility
 	{
 		base.Act();
 		Transform self = base.animal.transform;
-		Vector3 offset = (this.target != null) ? (this.target.position - self.position).XZ() : Vector3.zero;
 		if (this.moveAbility == null)
 		{
 			return;
@@ -26,6 +25,7 @@ public class PathFindAbility : PassiveAbility
 			this.moveAbility.moveDirection = Vector3.zero;
 			return;
 		}
+		Vector3 offset = (this.target.position - self.position).XZ();
 		// Signed yaw from the flattened forward to the target, in (-180, 180]; positive turns right.
 		Vector3 forward = self.forward;
 		float angle = (Mathf.Atan2(offset.x, offset.z) - Mathf.Atan2(forward.x, forward.z)) * Mathf.Rad2Deg;
