@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public static class ArrayExtensions
@@ -39,15 +40,15 @@ public static class ArrayExtensions
         var red = new T[count];
         for (int i = 0; i < count; i++)
         {
-            // Items are unique only when count is less than the array length, since otherwise the
-            // loop could never end. Duplicate values in the source can still repeat.
-            if (count < array.Length)
+            // Items are unique only when count is less than the array length and an unused value
+            // is left, since otherwise the loop could never end. Duplicate values in the source can
+            // then repeat.
+            if (count < array.Length && i < array.Distinct().Count())
             {
                 T item = array.RandomItem();
 
-                // Retries until an unused item is drawn; default entries in red are skipped
-                // because null slots never match.
-                while (red.Contains(item))
+                // Retries until an item not among those drawn so far is drawn.
+                while (System.Array.IndexOf(red, item, 0, i) >= 0)
                     item = array.RandomItem();
                 red[i] = item;
             }
@@ -79,12 +80,12 @@ public static class ArrayExtensions
         var red = new T[count];
         for (int i = 0; i < count; i++)
         {
-            if (count < array.Length)
+            if (count < array.Length && i < array.Distinct().Count())
             {
                 T item = array.RandomItem();
                 // Same as the method above, but canRepeat = true skips the uniqueness retry.
                 if (!canRepeat)
-                    while (red.Contains(item))
+                    while (System.Array.IndexOf(red, item, 0, i) >= 0)
                         item = array.RandomItem();
                 red[i] = item;
             }

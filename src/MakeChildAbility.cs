@@ -216,6 +216,7 @@ public class MakeChildAbility : ActiveAbility
 		// this coroutine again on the following frames.
 		this.eggsSpawned = false;
 		this.eggsState = EggsState.Grown;
+		this.feedTimes = 0;
 		if (this.eggsTimerBar)
 		{
 			this.eggsTimerBar.gameObject.SetActive(false);
@@ -450,7 +451,7 @@ public class MakeChildAbility : ActiveAbility
 	/// <summary>
 	/// Each feeding resets every child's and egg's birth time, which restarts their starvation
 	/// timer. The default thresholds are 3 feedings for eggs and 5 for growth, so eggs hatch on the
-	/// third feeding and one child grows on the fifth.
+	/// third feeding and one child grows on the fifth after hatching.
 	/// </summary>
 	public void Fed()
 	{
@@ -465,8 +466,8 @@ public class MakeChildAbility : ActiveAbility
 		}
 		if (this.feedTimes >= this.TimesFeedNeedForEggsGrow && !this.eggsSpawned && this.eggsState == EggsState.Spawned)
 		{
-			base.StartCoroutine(this.EggsFinalState());
 			this.eggsSpawned = true;
+			base.StartCoroutine(this.EggsFinalState());
 		}
 		if (this.feedTimes >= this.TimesFeedNeedForGrow)
 		{
@@ -477,8 +478,8 @@ public class MakeChildAbility : ActiveAbility
 
 	public void AllGrowUp()
 	{
-		// Only the first child in the list grows up and is saved; every other child is killed and
-		// destroyed.
+		// Only the first child in the list grows up and is saved; every other child is killed,
+		// destroyed and taken off the saved child count.
 		bool flag = false;
 		foreach (ChildAbility childAbility in this.childs)
 		{
@@ -493,6 +494,9 @@ public class MakeChildAbility : ActiveAbility
 				childAbility.animal.GetAbility<Health>().ApplyDamage(100000f, true, true);
 				UnityEngine.Object.Destroy(childAbility.animal.mapMark);
 				UnityEngine.Object.Destroy(childAbility.gameObject);
+				this.childsCount--;
+				PlayerPrefs.SetInt(MissionManager.Instance.missionMode ? "mission_childsCount" : "childsCount", this.childsCount);
+				PlayerPrefs.Save();
 			}
 		}
 		this.childs.Clear();

@@ -61,7 +61,7 @@ public class MoveAbility : PassiveAbility
 				{
 					base.animal.audioSource.clip = this.moveSound;
 					base.animal.audioSource.volume = 10f;
-					base.animal.audioSource.UnPause();
+					base.animal.audioSource.Play();
 				}
 			}
 			else if (this.velocity < 0.3f)

@@ -72,8 +72,11 @@ public class PredatorAbility : PassiveAbility
 				if (ability.Value <= 0f && !ability.isUneatable)
 				{
 					this.CheckAnimalTag(ref componentInChildren);
-					this.eatAbility.food = Food.Check(item);
-					this.eatAbility.CheckItem(item);
+					if (this.eatAbility != null)
+					{
+						this.eatAbility.food = Food.Check(item);
+						this.eatAbility.CheckItem(item);
+					}
 					return true;
 				}
 				this.itemsToCheck.Add(ability);
@@ -85,7 +88,7 @@ public class PredatorAbility : PassiveAbility
 	public override void UncheckItem(GameObject item)
 	{
 		base.UncheckItem(item);
-		if (this.eatAbility.RemoveActivator(item))
+		if (this.eatAbility != null && this.eatAbility.RemoveActivator(item))
 		{
 			this.eatAbility.food = null;
 		}

@@ -85,11 +85,11 @@ public class SinkAbility : PassiveAbility
             var dt = Time.deltaTime;
             timeInWater += dt;
             // The extra per-second rate grows by 0.01 for each second spent in water. After 10
-            // seconds, damage per frame is SinkDamage * (dt + 0.1).
+            // seconds, damage per second is SinkDamage * 1.1.
             timeDelta += dt * 0.01f;
             if (timeInWater > 3)
             {
-                health.ApplyDamage(SinkDamage * (dt + timeDelta), false, true);
+                health.ApplyDamage(SinkDamage * (dt + timeDelta * dt), false, true);
             }
         }
 

@@ -53,12 +53,12 @@ public class SmoothFollow : MonoBehaviour
             transform.position = tp;
 
             float distanceRate;
-            // Ratio of camera distance to full rig length: 0 at wallClipStartPos, 1 at the target.
-            // It drives both transparency and rotation.
-            distanceRate = (transform.position - wallClipStartPos.position).magnitude / (wallClipStartPos.position - target.position).magnitude;
+            // Ratio of camera distance to full rig length: 0 at wallClipStartPos, 1 at the target
+            // (and always 1 without a wallClipStartPos). It drives both transparency and rotation.
+            distanceRate = wallClipStartPos ? (transform.position - wallClipStartPos.position).magnitude / (wallClipStartPos.position - target.position).magnitude : 1f;
             SetTransparency(transparencyByDistanceCurve.Evaluate(distanceRate));
 
-            var rot = Quaternion.Lerp(wallClipStartPos.rotation, target.rotation, distanceRate);
+            var rot = wallClipStartPos ? Quaternion.Lerp(wallClipStartPos.rotation, target.rotation, distanceRate) : target.rotation;
             transform.rotation = Quaternion.Lerp(transform.rotation, rot, Time.deltaTime * rotationDamping);
         }
         else
@@ -76,9 +76,9 @@ public class SmoothFollow : MonoBehaviour
         var ray = new Ray(wallClipStartPos.position - dir.normalized * sphereCastRadius, dir);
         if (Physics.SphereCast(ray, sphereCastRadius, out hit, dir.magnitude + sphereCastRadius, wallClipMask, QueryTriggerInteraction.Ignore))
         {
-            // Places the camera short of the hit point, six radii closer to the start. Example:
-            // hit.distance 2 with radius 0.3 puts it 0.2 along dir.
-            return wallClipStartPos.position + dir.normalized * (hit.distance - sphereCastRadius * 6);
+            // Places the camera short of the hit point, six radii closer to the start but never behind
+            // it. Example: hit.distance 2 with radius 0.3 puts it 0.2 along dir.
+            return wallClipStartPos.position + dir.normalized * Mathf.Max(0f, hit.distance - sphereCastRadius * 6);
         }
         return target.position;
     }

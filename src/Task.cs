@@ -83,6 +83,7 @@ public class Task
         // Pays and advances whenever progress reaches the goal, whatever type the call had.
         if (progress >= neededProgress)
         {
+            completed = true;
             GameManager.Instance.AddMoney(50);
             Mission.Instance.NextTask();
             return true;

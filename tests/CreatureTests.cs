@@ -36,6 +36,8 @@ public class CreatureTests : WorldTest
         Assert.True(model.localPosition == Vector3.zero && model.localRotation == Quaternion.identity);
         Drive(m, Vector3.right, 25);
         Assert.Equal(90f, p.transform.eulerAngles.y, 1);
+        m.moveSound = new AudioClip(); // a sound not yet played starts, pauses and resumes with the body's speed
+        foreach (float v in new[] { 5f, 0f, 5f }) { p.rb.velocity = Vector3.forward * v; Frame(); Frame(); Assert.Equal(v > 0f, p.audioSource.isPlaying); }
     }
 
     [Fact]
@@ -69,7 +71,7 @@ public class CreatureTests : WorldTest
         Run(2.9f);
         Assert.Equal(100f, h.Value);
         Run(1.1f); float first = 100f - h.Value, at4 = h.Value; Run(1f);
-        Assert.True(first > 0f && at4 - h.Value > first);
+        Assert.True(first > 4.5f && first < 5.5f && at4 - h.Value > first); // about SinkDamage a second, whatever the frame rate
         p.transform.position = Land; Frame();
         float left = h.Value; Run(1f);
         Assert.True(left == h.Value && sink.IsActive);

@@ -51,9 +51,13 @@ public class FamilyTests : WorldTest
         Feed(eggs, 3);
         EngineHost.Run(5f);
         Assert.Equal((2, 2, 250, "Feed your childs 5 times"), (Kids, PlayerPrefs.GetInt("childsCount"), Gm.money, Gm.info));
-        Feed(s.player.transform.position, 2);
+        Feed(s.player.transform.position, 5);
         EngineHost.Frame();
         Assert.Equal((1, 1, 300, null), (Kids, PlayerPrefs.GetInt("grownChildsCount"), Gm.money, Mission.Instance.CurrentTask));
+        Make.MakeEggs(); // a later clutch hatches by feeding too
+        Feed(eggs, 3);
+        EngineHost.Run(5f);
+        Assert.Equal(3, Kids);
     }
 
     [Theory, InlineData(false), InlineData(true)]

@@ -49,6 +49,20 @@ public class HuntingTests : WorldTest
     }
 
     [Fact]
+    public void PredatorWithoutEatAbilityMarksTheDeadThatComesAndGoes()
+    {
+        var s = Scene1.Build();
+        var wolf = new GameObject("Wolf", typeof(Animal), typeof(BoxCollider), typeof(PlayerTriggerCollider), typeof(PredatorAbility));
+        wolf.GetComponent<BoxCollider>().isTrigger = true;
+        wolf.GetComponent<PredatorAbility>().triggerCollider = wolf.GetComponent<PlayerTriggerCollider>();
+        Frame();
+        s.peaceful.GetAbility<Health>().Value = 0f; s.peaceful.transform.position = Vector3.up * 0.5f + Vector3.back * 20f; Frame();
+        wolf.transform.position = s.peaceful.transform.position; Frame();
+        Assert.Equal("specialFood", s.peaceful.tag);
+        wolf.transform.position = Vector3.zero; Frame();
+    }
+
+    [Fact]
     public void PredatorWatchesLivingPreyUntilDeadAndEatable()
     {
         var s = Scene1.Build();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,17 +12,19 @@ public class PresentationTests : WorldTest
     static GameObject G(float z = 0, bool on = true, float x = 0) { var g = new GameObject("g"); g.SetActive(on); g.transform.position = new Vector3(x, 0, z); return g; }
 
     [Theory]
-    [InlineData(true, true, false, 1f, 10f, .5f)]
-    [InlineData(true, true, true, .27f, 2.7f, .135f)]
-    [InlineData(true, false, false, 10f, 10f, 1f)]
-    [InlineData(false, true, false, 0f, 0f, 1f)]
-    public void Camera(bool target, bool damp, bool wall, float z1, float z, float alpha)
+    [InlineData(true, true, 0f, 1f, 10f, .5f)]
+    [InlineData(true, true, 0f, 1f, 10f, .5f, false)] // no wall clip start: rate 1
+    [InlineData(true, true, 5f, .27f, 2.7f, .135f)]
+    [InlineData(true, true, 1.5f, 0f, 0f, 0f)] // a wall nearer than six radii: not behind the start
+    [InlineData(true, false, 0f, 10f, 10f, 1f)]
+    [InlineData(false, true, 0f, 0f, 0f, 1f)]
+    public void Camera(bool target, bool damp, float wall, float z1, float z, float alpha, bool start = true)
     {
         var t = G(10).transform; t.rotation = Quaternion.Euler(0, 90, 0);
-        if (wall) G(5).AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
+        if (wall > 0) G(wall).AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
         var r = G().AddComponent<Renderer>(); r.materials = new[] { new Material(), new Material() };
-        var g = G(0, false); var f = g.AddComponent<SmoothFollow>(); f.target = target ? t : null; f.useDamping = damp; f.useWallClip = wall;
-        f.wallClipMask = 1; f.positionDamping = f.rotationDamping = 5; f.wallClipStartPos = G().transform;
+        var g = G(0, false); var f = g.AddComponent<SmoothFollow>(); f.target = target ? t : null; f.useDamping = damp; f.useWallClip = wall > 0;
+        f.wallClipMask = 1; f.positionDamping = f.rotationDamping = 5; f.wallClipStartPos = start ? G().transform : null;
         f.transparentRenderers = new[] { r }; f.transparencyByDistanceCurve = AnimationCurve.Linear(0, 0, 1, .5f);
         var err = new System.IO.StringWriter(); var old = Console.Error; Console.SetError(err);
         g.SetActive(true); EngineHost.Frame(); var p = g.transform.position.z;
@@ -51,7 +54,7 @@ public class PresentationTests : WorldTest
         g = G(0, false); var m = g.AddComponent<Animation>(); var hit = g.AddComponent<Hit>(); h = g.AddComponent<AnimationsHelper>();
         m.clip = new AnimationClip { name = "idle", length = 1 };
         m.AddClip(new AnimationClip { length = .5f }, "attack"); m.AddClip(new AnimationClip { length = 1 }, "walk");
-        var a = h.actions = new[] { A("Idle"), A("Attack", new CharacterAction.AnimationEvent { go = g, functionName = "OnHit" }), A("Walk") };
+        var a = h.actions = new[] { A("Idle"), A("Attack", new CharacterAction.AnimationEvent { functionName = "OnHit" }), A("Walk") };
         g.SetActive(true); EngineHost.Frame();
         h.SetTrigger("Attack"); h.SetBool("Walk", true); // attack plays at once; it must end, so walk is queued
         Assert.True(m.IsPlaying("attack") && hit.n == 1 && h.currentAction == a[1]);
@@ -118,6 +121,8 @@ public class PresentationTests : WorldTest
         Assert.True(seen.Count == 3 && rep);
         Assert.Null(new List<string>().RandomItem()); Assert.Equal("z", new List<string> { "z" }.RandomItem());
         Assert.True(new[] { null, "x" }.Contains("x") && !new string[] { null }.Contains(null));
+        Assert.Equal(new[] { 1, 1 }, new[] { 1, 1, 1 }.RandomArray(2, false)); // no unused value left: repeats
+        Assert.Contains(0, Enumerable.Range(0, 50).SelectMany(_ => new[] { 0, 1, 2 }.RandomArray(2))); // default(T) drawn too
         Transform p0 = G().transform, c1 = G().transform, c2 = G().transform; c1.SetParent(p0); c2.SetParent(p0);
         Assert.Equal(new[] { c1, c2 }, p0.Childs());
     }
