@@ -38,12 +38,13 @@ public static class ArrayExtensions
     public static T[] RandomArray<T>(this T[] array, int count)
     {
         var red = new T[count];
+        int distinct = array.Distinct().Count();
         for (int i = 0; i < count; i++)
         {
             // Items are unique only when count is less than the array length and an unused value
             // is left, since otherwise the loop could never end. Duplicate values in the source can
             // then repeat.
-            if (count < array.Length && i < array.Distinct().Count())
+            if (count < array.Length && i < distinct)
             {
                 T item = array.RandomItem();
 
@@ -78,9 +79,10 @@ public static class ArrayExtensions
     public static T[] RandomArray<T>(this T[] array, int count, bool canRepeat)
     {
         var red = new T[count];
+        int distinct = array.Distinct().Count();
         for (int i = 0; i < count; i++)
         {
-            if (count < array.Length && i < array.Distinct().Count())
+            if (count < array.Length && i < distinct)
             {
                 T item = array.RandomItem();
                 // Same as the method above, but canRepeat = true skips the uniqueness retry.
