@@ -21,7 +21,7 @@ public class MakeChildAbility : ActiveAbility
 		}
 		this.childs = new List<ChildAbility>();
 		this.eggs = new List<ChildAbility>();
-		this.grownChilds = new List<MakeChildAbility.GrownChild>();
+		this.grownChilds = new List<GrownChild>();
 		this.triggerCollider.itemCheckers.Add(this);
 		this.getAllysAbility = base.GetAbility<GetAllysAbility>();
 		this.moveAbility = base.GetAbility<MoveAbility>();
@@ -42,9 +42,9 @@ public class MakeChildAbility : ActiveAbility
 			// spawn stacked on one point.
 			childAbility.animal.transform.position = childAbility.animal.transform.position.RandomizeXZ(1f);
 		}
-		foreach (ChildAbility childAbility2 in this.childs)
+		foreach (ChildAbility child in this.childs)
 		{
-			childAbility2.ForceStart();
+			child.ForceStart();
 		}
 		// Grown children are loaded after the unfed ones so StartGrowUp can tell them apart
 		// through grownChilds.
@@ -64,23 +64,23 @@ public class MakeChildAbility : ActiveAbility
 	public override void Act()
 	{
 		base.Act();
-		foreach (UnityEngine.Object @object in this.activators)
+		foreach (UnityEngine.Object activator in this.activators)
 		{
-			if (!(@object == null))
+			if (activator != null)
 			{
-				GameObject gameObject = @object as GameObject;
-				if (gameObject != null && gameObject.gameObject.CompareTag("Home"))
+				GameObject activatorObject = activator as GameObject;
+				if (activatorObject != null && activatorObject.CompareTag("Home"))
 				{
-					this.home = gameObject.transform;
+					this.home = activatorObject.transform;
 					break;
 				}
 			}
 		}
-		List<AllyAbility> list = this.getAllysAbility.allies;
+		List<AllyAbility> allies = this.getAllysAbility.allies;
 		// This edits the ally list itself, not a copy, so mates already used and children are
 		// dropped from GetAllysAbility for good.
-		list.RemoveAll((AllyAbility o) => o.iFuckedWithYou || o.GetAbility<ChildAbility>() != null);
-		AllyAbility allyAbility = list.RandomItem<AllyAbility>();
+		allies.RemoveAll((AllyAbility o) => o.iFuckedWithYou || o.GetAbility<ChildAbility>() != null);
+		AllyAbility allyAbility = allies.RandomItem<AllyAbility>();
 		// Both a usable mate and a home must exist; otherwise the pending activators are cleared
 		// so Act does not fire again next tick.
 		if (allyAbility == null || this.home == null)
@@ -100,24 +100,24 @@ public class MakeChildAbility : ActiveAbility
 		// the third entry of the age list, so ages must hold at least three entries.
 		if (item.CompareTag("Home") && this.getAllysAbility.allies.Count > 0)
 		{
-			bool flag = false;
+			bool mateFound = false;
 			foreach (AllyAbility allyAbility in this.getAllysAbility.allies)
 			{
-				AllyAbility ability = allyAbility.GetAbility<AllyAbility>();
-				ChildAbility ability2 = allyAbility.GetAbility<ChildAbility>();
-				if (!(ability == null) && !ability.iFuckedWithYou && ability.gameObject.activeSelf)
+				AllyAbility ally = allyAbility.GetAbility<AllyAbility>();
+				ChildAbility child = allyAbility.GetAbility<ChildAbility>();
+				if (ally != null && !ally.iFuckedWithYou && ally.gameObject.activeSelf)
 				{
-					if (!(ability2 != null))
+					if (child == null)
 					{
 						if (this.ageAbility.currentAge == this.ageAbility.ages[2])
 						{
-							flag = true;
+							mateFound = true;
 							break;
 						}
 					}
 				}
 			}
-			if (flag)
+			if (mateFound)
 			{
 				if (this.particle != null)
 				{
@@ -202,7 +202,6 @@ public class MakeChildAbility : ActiveAbility
 		this.moveAbility.RemoveDeactivator(this);
 		this.childsTimerBar.gameObject.SetActive(true);
 		Mission.Progress(TaskType.MakeAChild, 1);
-		yield break;
 	}
 
 	/// <summary>
@@ -232,7 +231,6 @@ public class MakeChildAbility : ActiveAbility
 		UIController.Instance.FadeTo(Color.black, 1f);
 		yield return new WaitForSeconds(4f);
 		UIController.Instance.FadeTo(new Color(0f, 0f, 0f, 0f), 1f);
-		int childCount = this.childsPerBirth;
 		this.childsCount = this.childsPerBirth;
 		GameManager.Instance.ShowInfo("Feed your childs " + TimesFeedNeedForGrow + " times");
 		if (MissionManager.Instance.missionMode)
@@ -244,9 +242,9 @@ public class MakeChildAbility : ActiveAbility
 			PlayerPrefs.SetInt("childsCount", this.childsCount);
 		}
 		PlayerPrefs.Save();
-		if (childCount > 0)
+		if (this.childsPerBirth > 0)
 		{
-			for (int i = 0; i < childCount; i++)
+			for (int i = 0; i < this.childsPerBirth; i++)
 			{
 				// MakeChild runs before eggsObject is destroyed below, so children spawn 1 unit up
 				// and 1 unit right of the eggs.
@@ -266,7 +264,6 @@ public class MakeChildAbility : ActiveAbility
 			UnityEngine.Object.Destroy(this.eggsObject);
 		}
 		Mission.Progress(TaskType.MakeAChild, 1);
-		yield break;
 	}
 
 	/// <summary>
@@ -275,16 +272,16 @@ public class MakeChildAbility : ActiveAbility
 	/// </summary>
 	public void LoadGrownsChilds()
 	{
-		int num = 0;
+		int grownCount;
 		if (MissionManager.Instance.missionMode)
 		{
-			num = PlayerPrefs.GetInt("mission_grownChildsCount");
+			grownCount = PlayerPrefs.GetInt("mission_grownChildsCount");
 		}
 		else
 		{
-			num = PlayerPrefs.GetInt("grownChildsCount");
+			grownCount = PlayerPrefs.GetInt("grownChildsCount");
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < grownCount; i++)
 		{
 			string value;
 			if (MissionManager.Instance.missionMode)
@@ -295,11 +292,11 @@ public class MakeChildAbility : ActiveAbility
 			{
 				value = PlayerPrefs.GetString("grownChild_" + i);
 			}
-			Vector3 vector = Player.Instance.transform.position + Vector3.up + Vector3.right * 2f;
+			Vector3 position = Player.Instance.transform.position + Vector3.up + Vector3.right * 2f;
 			ChildAbility childAbility = this.MakeChild(null);
 			childAbility.ForceStart();
-			childAbility.animal.transform.position = vector;
-			MakeChildAbility.GrownChild item = new MakeChildAbility.GrownChild(childAbility, vector);
+			childAbility.animal.transform.position = position;
+			GrownChild item = new GrownChild(childAbility, position);
 			this.grownChilds.Add(item);
 			childAbility.GrowUp();
 		}
@@ -312,26 +309,26 @@ public class MakeChildAbility : ActiveAbility
 	/// </summary>
 	public void AddGrownChild(ChildAbility grownChild)
 	{
-		int num;
+		int grownCount;
 		if (MissionManager.Instance.missionMode)
 		{
-			num = PlayerPrefs.GetInt("mission_grownChildsCount");
+			grownCount = PlayerPrefs.GetInt("mission_grownChildsCount");
 		}
 		else
 		{
-			num = PlayerPrefs.GetInt("grownChildsCount");
+			grownCount = PlayerPrefs.GetInt("grownChildsCount");
 		}
-		MakeChildAbility.GrownChild item = new MakeChildAbility.GrownChild(grownChild, grownChild.animal.transform.position);
+		GrownChild item = new GrownChild(grownChild, grownChild.animal.transform.position);
 		this.grownChilds.Add(item);
 		if (MissionManager.Instance.missionMode)
 		{
-			PlayerPrefs.SetInt("mission_grownChildsCount", num + 1);
+			PlayerPrefs.SetInt("mission_grownChildsCount", grownCount + 1);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("grownChildsCount", num + 1);
+			PlayerPrefs.SetInt("grownChildsCount", grownCount + 1);
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < grownCount; i++)
 		{
 			if (MissionManager.Instance.missionMode)
 			{
@@ -360,16 +357,15 @@ public class MakeChildAbility : ActiveAbility
 	/// </summary>
 	public void RemoveGrownChild(ChildAbility grownChild)
 	{
-		int num;
+		int grownCount;
 		if (MissionManager.Instance.missionMode)
 		{
-			num = PlayerPrefs.GetInt("mission_grownChildsCount");
+			grownCount = PlayerPrefs.GetInt("mission_grownChildsCount");
 		}
 		else
 		{
-			num = PlayerPrefs.GetInt("grownChildsCount");
+			grownCount = PlayerPrefs.GetInt("grownChildsCount");
 		}
-		MakeChildAbility.GrownChild grownChild2 = new MakeChildAbility.GrownChild(grownChild, grownChild.animal.transform.position);
 		for (int i = 0; i < this.grownChilds.Count; i++)
 		{
 			if (this.grownChilds[i].child == grownChild)
@@ -411,12 +407,12 @@ public class MakeChildAbility : ActiveAbility
 			this.eggsTimerBar.gameObject.SetActive(true);
 		}
 		this.eggsState = EggsState.Spawned;
-		ChildAbility ability = this.eggsObject.GetComponent<Animal>().GetAbility<ChildAbility>();
-		if (ability)
+		ChildAbility egg = this.eggsObject.GetComponent<Animal>().GetAbility<ChildAbility>();
+		if (egg)
 		{
-			this.eggs.Add(ability);
-			ability.home = this.home;
-			ability.parent = this;
+			this.eggs.Add(egg);
+			egg.home = this.home;
+			egg.parent = this;
 		}
 	}
 
@@ -427,25 +423,24 @@ public class MakeChildAbility : ActiveAbility
 	/// </summary>
 	private ChildAbility MakeChild(AllyAbility female)
 	{
-		GameObject gameObject;
+		GameObject childObject;
 		if (this.eggsObject != null)
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(GamePrefabs.Instance.childBot, this.eggsObject.transform.position + 1f * Vector3.up + Vector3.right * 1f, Quaternion.identity);
+			childObject = UnityEngine.Object.Instantiate<GameObject>(GamePrefabs.Instance.childBot, this.eggsObject.transform.position + Vector3.up + Vector3.right, Quaternion.identity);
 		}
 		else
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(GamePrefabs.Instance.childBot, base.animal.transform.position + 0.1f * Vector3.up, Quaternion.identity);
+			childObject = UnityEngine.Object.Instantiate<GameObject>(GamePrefabs.Instance.childBot, base.animal.transform.position + 0.1f * Vector3.up, Quaternion.identity);
 		}
-		Animal component = gameObject.GetComponent<Animal>();
-		ChildAbility ability = component.GetAbility<ChildAbility>();
-		if (ability != null)
+		ChildAbility child = childObject.GetComponent<Animal>().GetAbility<ChildAbility>();
+		if (child != null)
 		{
-			this.childs.Add(ability);
-			ability.home = this.home;
-			ability.parent = this;
-			ability.parentFemale = female;
+			this.childs.Add(child);
+			child.home = this.home;
+			child.parent = this;
+			child.parentFemale = female;
 		}
-		return ability;
+		return child;
 	}
 
 	/// <summary>
@@ -460,9 +455,9 @@ public class MakeChildAbility : ActiveAbility
 		{
 			childAbility.childsBirthTime = Time.time;
 		}
-		foreach (ChildAbility childAbility2 in this.eggs)
+		foreach (ChildAbility egg in this.eggs)
 		{
-			childAbility2.childsBirthTime = Time.time;
+			egg.childsBirthTime = Time.time;
 		}
 		if (this.feedTimes >= this.TimesFeedNeedForEggsGrow && !this.eggsSpawned && this.eggsState == EggsState.Spawned)
 		{
@@ -480,14 +475,14 @@ public class MakeChildAbility : ActiveAbility
 	{
 		// Only the first child in the list grows up and is saved; every other child is killed,
 		// destroyed and taken off the saved child count.
-		bool flag = false;
+		bool grownOne = false;
 		foreach (ChildAbility childAbility in this.childs)
 		{
-			if (!flag)
+			if (!grownOne)
 			{
 				childAbility.GrowUp();
 				this.AddGrownChild(childAbility);
-				flag = true;
+				grownOne = true;
 			}
 			else
 			{
@@ -513,14 +508,14 @@ public class MakeChildAbility : ActiveAbility
 		foreach (ChildAbility childAbility in this.childs)
 		{
 			childAbility.GrowUp();
-			AllyAbility ability = childAbility.GetAbility<AllyAbility>();
-			if (ability != null)
+			AllyAbility ally = childAbility.GetAbility<AllyAbility>();
+			if (ally != null)
 			{
-				ability.ForceStart();
-				if (!this.grownChilds.Exists((MakeChildAbility.GrownChild o) => o.child == childAbility))
+				ally.ForceStart();
+				if (!this.grownChilds.Exists((GrownChild o) => o.child == childAbility))
 				{
-					ability.SetAlly(base.animal);
-					this.getAllysAbility.allies.Add(ability);
+					ally.SetAlly(base.animal);
+					this.getAllysAbility.allies.Add(ally);
 				}
 			}
 		}
@@ -548,11 +543,11 @@ public class MakeChildAbility : ActiveAbility
 				UnityEngine.Object.Destroy(childAbility.gameObject);
 			}
 		}
-		foreach (ChildAbility childAbility2 in this.eggs)
+		foreach (ChildAbility egg in this.eggs)
 		{
-			if (childAbility2 != null)
+			if (egg != null)
 			{
-				UnityEngine.Object.Destroy(childAbility2.gameObject);
+				UnityEngine.Object.Destroy(egg.gameObject);
 			}
 		}
 		if (MissionManager.Instance.missionMode)
@@ -564,13 +559,13 @@ public class MakeChildAbility : ActiveAbility
 			PlayerPrefs.SetInt("childsCount", 0);
 		}
 		this.childs.Clear();
-		foreach (ChildAbility childAbility3 in this.eggs)
+		foreach (ChildAbility egg in this.eggs)
 		{
-			if (childAbility3.gameObject != null)
+			if (egg.gameObject != null)
 			{
 				// Destroy is called on eggs already queued above; the 5 second delay has no
 				// further effect.
-				UnityEngine.Object.Destroy(childAbility3.gameObject, 5f);
+				UnityEngine.Object.Destroy(egg.gameObject, 5f);
 			}
 		}
 		this.eggs.Clear();
@@ -644,7 +639,7 @@ public class MakeChildAbility : ActiveAbility
 
 	private List<ChildAbility> eggs;
 
-	private List<MakeChildAbility.GrownChild> grownChilds;
+	private List<GrownChild> grownChilds;
 
 	private int feedTimes;
 
