@@ -14,17 +14,17 @@ public class MoveAbility : PassiveAbility
 			// The ray starts 0.2 units up the body's own up, so it is not cast from inside the
 			// ground at the feet.
 			Ray ray = new Ray(base.animal.transform.position + base.animal.transform.up * 0.2f, -base.animal.transform.up);
-			RaycastHit raycastHit;
-			if (Physics.Raycast(ray, out raycastHit, 10f, this.layerMask, QueryTriggerInteraction.Ignore))
+			RaycastHit hit;
+			if (Physics.Raycast(ray, out hit, 10f, this.layerMask, QueryTriggerInteraction.Ignore))
 			{
-				Vector3 vector = Vector3.Lerp(base.animal.transform.up, raycastHit.normal, Time.deltaTime * 8f);
-				Vector3 vector2 = Vector3.Lerp(base.animal.transform.forward, Vector3.Cross(base.animal.transform.right, raycastHit.normal), Time.deltaTime * 8f);
+				Vector3 up = Vector3.Lerp(base.animal.transform.up, hit.normal, Time.deltaTime * 8f);
+				Vector3 forward = Vector3.Lerp(base.animal.transform.forward, Vector3.Cross(base.animal.transform.right, hit.normal), Time.deltaTime * 8f);
 				// Limits how far the nose may pitch upward on slopes, 0.6 by default.
-				if (vector2.y > this.maxUpCoefficient)
+				if (forward.y > this.maxUpCoefficient)
 				{
-					vector2.y = this.maxUpCoefficient;
+					forward.y = this.maxUpCoefficient;
 				}
-				base.animal.transform.LookAt(base.animal.transform.position + vector2, vector);
+				base.animal.transform.LookAt(base.animal.transform.position + forward, up);
 				// Zeroes roll and keeps only pitch and yaw.
 				base.animal.transform.eulerAngles = base.animal.transform.eulerAngles.XY();
 			}
@@ -33,15 +33,15 @@ public class MoveAbility : PassiveAbility
 				// Falls back to a 100 unit straight-down cast when the body-relative cast finds
 				// nothing, as when the body is tilted while airborne.
 				ray.direction = Vector3.down;
-				if (Physics.Raycast(ray, out raycastHit, 100f, this.layerMask, QueryTriggerInteraction.Ignore))
+				if (Physics.Raycast(ray, out hit, 100f, this.layerMask, QueryTriggerInteraction.Ignore))
 				{
-					Vector3 vector3 = Vector3.Lerp(base.animal.transform.up, raycastHit.normal, Time.deltaTime * 8f);
-					Vector3 vector4 = Vector3.Lerp(base.animal.transform.forward, Vector3.Cross(base.animal.transform.right, raycastHit.normal), Time.deltaTime * 8f);
-					if (vector4.y > this.maxUpCoefficient)
+					Vector3 up = Vector3.Lerp(base.animal.transform.up, hit.normal, Time.deltaTime * 8f);
+					Vector3 forward = Vector3.Lerp(base.animal.transform.forward, Vector3.Cross(base.animal.transform.right, hit.normal), Time.deltaTime * 8f);
+					if (forward.y > this.maxUpCoefficient)
 					{
-						vector4.y = this.maxUpCoefficient;
+						forward.y = this.maxUpCoefficient;
 					}
-					base.animal.transform.LookAt(base.animal.transform.position + vector4, vector3);
+					base.animal.transform.LookAt(base.animal.transform.position + forward, up);
 					base.animal.transform.eulerAngles = base.animal.transform.eulerAngles.XY();
 				}
 			}
@@ -98,24 +98,24 @@ public class MoveAbility : PassiveAbility
 		{
 			// While turning, with |x| above 0.3, 0.3 is taken off before blending and added back,
 			// so the blend settles 0.3 above the forward input.
-			float num = Mathf.Lerp(base.animal.animator.GetFloat("moveForward") - ((Mathf.Abs(this.moveDirection.x) <= 0.3f) ? 0f : 0.3f), this.moveDirection.z * this.speedMultiplyer, Time.deltaTime * 12f);
-			base.animal.animator.SetFloat("moveForward", num + ((Mathf.Abs(this.moveDirection.x) <= 0.3f) ? 0f : 0.3f));
+			float moveForward = Mathf.Lerp(base.animal.animator.GetFloat("moveForward") - ((Mathf.Abs(this.moveDirection.x) <= 0.3f) ? 0f : 0.3f), this.moveDirection.z * this.speedMultiplyer, Time.deltaTime * 12f);
+			base.animal.animator.SetFloat("moveForward", moveForward + ((Mathf.Abs(this.moveDirection.x) <= 0.3f) ? 0f : 0.3f));
 			base.animal.animator.SetFloat("rotate", this.moveDirection.x);
-			this.RotateModel(num);
+			this.RotateModel(moveForward);
 		}
 	}
 
 	protected virtual void Move()
 	{
-		float num = 1f;
+		float slopeFactor = 1f;
 		Vector3 forward = base.animal.transform.forward;
 		if (forward.y > 0f)
 		{
 			// Slows climbing in proportion to tilt: a body tipped 45° from up moves at half speed,
 			// 90° stops.
-			num = 1f - Vector3.Angle(Vector3.up, base.animal.transform.up) / 90f;
+			slopeFactor = 1f - Vector3.Angle(Vector3.up, base.animal.transform.up) / 90f;
 		}
-		this.totalVelocity = base.animal.transform.forward.XZ().normalized * this.moveDirection.z * this.moveSpeed * this.speedMultiplyer * num;
+		this.totalVelocity = base.animal.transform.forward.XZ().normalized * this.moveDirection.z * this.moveSpeed * this.speedMultiplyer * slopeFactor;
 		// Keeps the rigidbody's vertical velocity so gravity and falling are not overwritten.
 		base.animal.rb.velocity = this.totalVelocity + base.animal.rb.velocity.Y();
 		base.animal.transform.eulerAngles += Vector3.up * this.moveDirection.x * this.rotateSpeed * base.refreshTime;
@@ -126,23 +126,23 @@ public class MoveAbility : PassiveAbility
 		if (forward > 0f && this.rotateZ)
 		{
 			Transform transform = base.animal.animator.transform;
-			float num = -this.zRotateAngle * forward * this.moveDirection.x;
+			float targetRoll = -this.zRotateAngle * forward * this.moveDirection.x;
 			// Adds 360 when the current roll reads above 180 so the Lerp target sits on the same
 			// side of the wrap and the model does not spin the long way.
 			if (transform.eulerAngles.z > 180f)
 			{
-				num += 360f;
+				targetRoll += 360f;
 			}
-			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, transform.eulerAngles.XY(num), Time.deltaTime * 4f);
-			float num2 = transform.eulerAngles.z;
-			if (num2 > 180f)
+			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, transform.eulerAngles.XY(targetRoll), Time.deltaTime * 4f);
+			float roll = transform.eulerAngles.z;
+			if (roll > 180f)
 			{
-				num2 -= 360f;
+				roll -= 360f;
 			}
 			// Maps roll to sideways offset: with a 30° angle and an offset of 2, a 15° roll shifts
 			// the model 1 unit.
-			num2 *= this.zRotateOffset / this.zRotateAngle;
-			transform.localPosition = transform.localPosition.YZ(num2);
+			roll *= this.zRotateOffset / this.zRotateAngle;
+			transform.localPosition = transform.localPosition.YZ(roll);
 		}
 	}
 
