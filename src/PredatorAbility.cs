@@ -19,28 +19,28 @@ public class PredatorAbility : PassiveAbility
 		// during foreach would throw.
 		foreach (Health health in this.itemsToCheck)
 		{
-			if (!(health != null))
+			if (health == null)
 			{
 				this.itemsToCheck.Remove(health);
 				break;
 			}
 			if (health.Value == 0f)
 			{
-				Animal animal = health.animal;
-				Health ability = animal.GetAbility<Health>();
-				if (animal.CompareTag("neutral") && ability != null && !ability.isUneatable)
+				Animal prey = health.animal;
+				Health preyHealth = prey.GetAbility<Health>();
+				if (prey.CompareTag("neutral") && preyHealth != null && !preyHealth.isUneatable)
 				{
 					// Retags the corpse as "specialFood" when it was tagged "mouse", else "food",
 					// before the eat check reads it.
-					this.CheckAnimalTag(ref animal);
+					this.CheckAnimalTag(ref prey);
 					if (this.eatAbility != null)
 					{
-						this.eatAbility.food = Food.Check(animal.gameObject);
-						this.eatAbility.CheckItem(animal.gameObject);
+						this.eatAbility.food = Food.Check(prey.gameObject);
+						this.eatAbility.CheckItem(prey.gameObject);
 					}
 					if (this.grabAbility != null)
 					{
-						this.grabAbility.CheckItem(animal.gameObject);
+						this.grabAbility.CheckItem(prey.gameObject);
 					}
 				}
 			}
@@ -61,17 +61,17 @@ public class PredatorAbility : PassiveAbility
 
 	public override bool CheckItem(GameObject item)
 	{
-		Animal componentInChildren = item.GetComponentInChildren<Animal>(true);
-		if (componentInChildren != null && componentInChildren.side != base.animal.side)
+		Animal otherAnimal = item.GetComponentInChildren<Animal>(true);
+		if (otherAnimal != null && otherAnimal.side != base.animal.side)
 		{
-			Health ability = componentInChildren.GetAbility<Health>();
-			if (ability != null)
+			Health otherHealth = otherAnimal.GetAbility<Health>();
+			if (otherHealth != null)
 			{
 				// A target of another side already at zero health is eaten at once; living ones
 				// are watched in Act until their health hits zero.
-				if (ability.Value <= 0f && !ability.isUneatable)
+				if (otherHealth.Value <= 0f && !otherHealth.isUneatable)
 				{
-					this.CheckAnimalTag(ref componentInChildren);
+					this.CheckAnimalTag(ref otherAnimal);
 					if (this.eatAbility != null)
 					{
 						this.eatAbility.food = Food.Check(item);
@@ -79,7 +79,7 @@ public class PredatorAbility : PassiveAbility
 					}
 					return true;
 				}
-				this.itemsToCheck.Add(ability);
+				this.itemsToCheck.Add(otherHealth);
 			}
 		}
 		return false;
@@ -92,13 +92,13 @@ public class PredatorAbility : PassiveAbility
 		{
 			this.eatAbility.food = null;
 		}
-		Animal componentInChildren = item.GetComponentInChildren<Animal>(true);
-		if (componentInChildren != null && componentInChildren.side != base.animal.side)
+		Animal otherAnimal = item.GetComponentInChildren<Animal>(true);
+		if (otherAnimal != null && otherAnimal.side != base.animal.side)
 		{
-			Health ability = componentInChildren.GetAbility<Health>();
-			if (ability != null)
+			Health otherHealth = otherAnimal.GetAbility<Health>();
+			if (otherHealth != null)
 			{
-				this.itemsToCheck.Remove(ability);
+				this.itemsToCheck.Remove(otherHealth);
 			}
 		}
 	}
