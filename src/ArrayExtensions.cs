@@ -37,7 +37,7 @@ public static class ArrayExtensions
     /// </param>
     public static T[] RandomArray<T>(this T[] array, int count)
     {
-        var red = new T[count];
+        var result = new T[count];
         int distinct = array.Distinct().Count();
         for (int i = 0; i < count; i++)
         {
@@ -49,16 +49,16 @@ public static class ArrayExtensions
                 T item = array.RandomItem();
 
                 // Retries until an item not among those drawn so far is drawn.
-                while (System.Array.IndexOf(red, item, 0, i) >= 0)
+                while (System.Array.IndexOf(result, item, 0, i) >= 0)
                     item = array.RandomItem();
-                red[i] = item;
+                result[i] = item;
             }
             else
             {
-                red[i] = array.RandomItem();
+                result[i] = array.RandomItem();
             }
         }
-        return red;
+        return result;
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public static class ArrayExtensions
     /// </param>
     public static T[] RandomArray<T>(this T[] array, int count, bool canRepeat)
     {
-        var red = new T[count];
+        var result = new T[count];
         int distinct = array.Distinct().Count();
         for (int i = 0; i < count; i++)
         {
@@ -87,16 +87,16 @@ public static class ArrayExtensions
                 T item = array.RandomItem();
                 // Same as the method above, but canRepeat = true skips the uniqueness retry.
                 if (!canRepeat)
-                    while (System.Array.IndexOf(red, item, 0, i) >= 0)
+                    while (System.Array.IndexOf(result, item, 0, i) >= 0)
                         item = array.RandomItem();
-                red[i] = item;
+                result[i] = item;
             }
             else
             {
-                red[i] = array.RandomItem();
+                result[i] = array.RandomItem();
             }
         }
-        return red;
+        return result;
     }
 
     public static bool Contains<T>(this T[] array, T obj)
