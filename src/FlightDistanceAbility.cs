@@ -5,7 +5,7 @@ using Random = UnityEngine.Random;
 public class FlightDistanceAbility : Ability
 {
     public float[] perLevelStats;
-    public float currentDistance = 25/100f;
+    public float currentDistance = 0.25f;
 
     public override void UpdateLevel()
     {

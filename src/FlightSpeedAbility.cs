@@ -5,7 +5,7 @@ using Random = UnityEngine.Random;
 public class FlightSpeedAbility : Ability
 {
     public float[] perLevelStats;
-    public float currentSpeed = 200/1000f;
+    public float currentSpeed = 0.2f;
 
     public override void UpdateLevel()
     {
