@@ -78,11 +78,11 @@ public class Ability : MonoBehaviour
 
 	protected void UpdateState()
 	{
-		bool flag = this.ShouldBeActive();
-		if (flag != this.active)
+		bool shouldBeActive = this.ShouldBeActive();
+		if (shouldBeActive != this.active)
 		{
-			this.active = flag;
-			if (flag)
+			this.active = shouldBeActive;
+			if (shouldBeActive)
 			{
 				this.OnActivate();
 			}
