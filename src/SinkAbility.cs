@@ -77,7 +77,7 @@ public class SinkAbility : PassiveAbility
 
     IEnumerator SinkProcess()
     {
-        float timeDelta = 0;
+        float extraRate = 0;
         timeInWater = 0;
         while (this.isSinked)
         {
@@ -86,10 +86,10 @@ public class SinkAbility : PassiveAbility
             timeInWater += dt;
             // The extra per-second rate grows by 0.01 for each second spent in water. After 10
             // seconds, damage per second is SinkDamage * 1.1.
-            timeDelta += dt * 0.01f;
+            extraRate += dt * 0.01f;
             if (timeInWater > 3)
             {
-                health.ApplyDamage(SinkDamage * (dt + timeDelta * dt), false, true);
+                health.ApplyDamage(SinkDamage * (dt + extraRate * dt), false, true);
             }
         }
 
