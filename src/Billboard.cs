@@ -31,9 +31,9 @@ public class Billboard : MonoBehaviour
         // Uses depth along the view axis rather than straight-line distance, so the size stays the
         // same across the screen.
         float distFromCam = Vector3.Dot(pos - cam.transform.position, cam.transform.forward);
-        float pixels = cam.pixelWidth;
+        float pixelWidth = cam.pixelWidth;
         float pixelHeight = cam.pixelHeight;
-        float h = Mathf.Sqrt(pixels * pixels + pixelHeight * pixelHeight) * Mathf.Tan(cam.fieldOfView * Mathf.Deg2Rad);
+        float h = Mathf.Sqrt(pixelWidth * pixelWidth + pixelHeight * pixelHeight) * Mathf.Tan(cam.fieldOfView * Mathf.Deg2Rad);
         // Lower bound keeps the scale positive when the object is at or behind the camera plane.
         return Mathf.Max(0.0001f, distFromCam / h * 100);// however large you want this thing to be. my thing is n pixels large. if the camera is orthographic, you can just return the orthographicSize and not do all the hard work above
     }
