@@ -70,15 +70,15 @@ public class ShapeParticleSystem : MonoBehaviour
         if (particle != null)
         {
             // Applies only the change since the last call, because the module values already
-            // include the earlier scaling. Example: going from 0.5 to 1.0 gives temp = 2, which
+            // include the earlier scaling. Example: going from 0.5 to 1.0 gives ratio = 2, which
             // doubles the current size rather than the authored size.
-            var temp = multiplier / currentMultiplier;
+            var ratio = multiplier / currentMultiplier;
 
             #region Shape Module
             if (mode == ChangeParticleEnum.All || mode == ChangeParticleEnum.Shape)
             {
-                particleShape.scale *= temp;
-                particleShape.radius *= temp;
+                particleShape.scale *= ratio;
+                particleShape.radius *= ratio;
             }
             #endregion
 
@@ -90,17 +90,17 @@ public class ShapeParticleSystem : MonoBehaviour
                 switch (startSpeed.mode)
                 {
                     case ParticleSystemCurveMode.Constant:
-                        startSpeed.constant *= temp;
+                        startSpeed.constant *= ratio;
                         break;
 
                     case ParticleSystemCurveMode.TwoConstants:
-                        startSpeed.constantMin *= temp;
-                        startSpeed.constantMax *= temp;
+                        startSpeed.constantMin *= ratio;
+                        startSpeed.constantMax *= ratio;
                         break;
 
                     case ParticleSystemCurveMode.Curve:
                     case ParticleSystemCurveMode.TwoCurves:
-                        startSpeed.curveMultiplier *= temp;
+                        startSpeed.curveMultiplier *= ratio;
                         break;
                 }
 
@@ -113,17 +113,17 @@ public class ShapeParticleSystem : MonoBehaviour
                 switch (startSize.mode)
                 {
                     case ParticleSystemCurveMode.Constant:
-                        startSize.constant *= temp;
+                        startSize.constant *= ratio;
                         break;
 
                     case ParticleSystemCurveMode.TwoConstants:
-                        startSize.constantMin *= temp;
-                        startSize.constantMax *= temp;
+                        startSize.constantMin *= ratio;
+                        startSize.constantMax *= ratio;
                         break;
 
                     case ParticleSystemCurveMode.Curve:
                     case ParticleSystemCurveMode.TwoCurves:
-                        startSize.curveMultiplier *= temp;
+                        startSize.curveMultiplier *= ratio;
                         break;
                 }
 
@@ -134,17 +134,17 @@ public class ShapeParticleSystem : MonoBehaviour
                 switch (startLifetime.mode)
                 {
                     case ParticleSystemCurveMode.Constant:
-                        startLifetime.constant *= temp;
+                        startLifetime.constant *= ratio;
                         break;
 
                     case ParticleSystemCurveMode.TwoConstants:
-                        startLifetime.constantMin *= temp;
-                        startLifetime.constantMax *= temp;
+                        startLifetime.constantMin *= ratio;
+                        startLifetime.constantMax *= ratio;
                         break;
 
                     case ParticleSystemCurveMode.Curve:
                     case ParticleSystemCurveMode.TwoCurves:
-                        startLifetime.curveMultiplier *= temp;
+                        startLifetime.curveMultiplier *= ratio;
                         break;
                 }
 
