@@ -92,7 +92,5 @@ public class SinkAbility : PassiveAbility
                 health.ApplyDamage(SinkDamage * (dt + extraRate * dt), false, true);
             }
         }
-
-        yield break;
     }
 }
